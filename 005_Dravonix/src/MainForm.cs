@@ -361,7 +361,7 @@ namespace Dravonix
                         // The second estimate output is not used; only the person estimate
                         // dblThetaScale is read.
                         double dummy = Double.PositiveInfinity;
-                        pEstimation.PersonEstimateWithExtremes(ref dblThetaScale, ref dummy);
+                        pEstimation.PersonEstimateWithExtremes(out dblThetaScale, out dummy);
 
                         if (str.Length > 0)
                             str += "\t";
@@ -376,7 +376,7 @@ namespace Dravonix
                             int iAdjustedScore = 0;
                             switch (eResultStatus)
                             {
-                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.Valid:
+                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eLegalScore:
                                     // A valid estimate is mapped linearly, clamped to the item
                                     // bank's range and then truncated toward zero. Example: with
                                     // multiplier 10, addition 50, range 0..100 and theta -0.37,
@@ -391,14 +391,14 @@ namespace Dravonix
 
                                 // When the status is extreme or missing at the low end, the score
                                 // is the range minimum itself, whatever the estimate is.
-                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.ExtremeMinimum:
-                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.MissingMinimum:
+                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScore:
+                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScoreMissingData:
                                     double dblMissingMinimum = pScale.ItemBank.m_dblRescaleMinimum;
                                     iAdjustedScore = (int)(dblMissingMinimum);
                                     break;
 
-                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.ExtremeMaximum:
-                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.MissingMaximum:
+                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScore:
+                                case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScoreMissingData:
                                     double dblMissingMaximum = pScale.ItemBank.m_dblRescaleMaximum;
                                     iAdjustedScore = (int)(dblMissingMaximum);
                                     break;
@@ -441,13 +441,13 @@ namespace Dravonix
                                 pDataGridViewRow.Cells[(int)uiColumnIndex].Value = dblTheta.ToString("F5");
                                 switch (eStatus)
                                 {
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.Valid:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eLegalScore:
                                         break;
 
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.MissingMinimum:
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.MissingMaximum:
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.ExtremeMinimum:
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.ExtremeMaximum:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScoreMissingData:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScoreMissingData:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScore:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScore:
                                         pDataGridViewRow.Cells[(int)uiColumnIndex].Style.BackColor = Color.Yellow;
                                         break;
                                 }
@@ -457,21 +457,21 @@ namespace Dravonix
                                 int iAdjustedScore = 0;
                                 switch (eStatus)
                                 {
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.Valid:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eLegalScore:
                                         double dblAdjustedScalethetaScaleAdjusted = dblTheta * pScale.ItemBank.m_dblRescaleMultiplication + pScale.ItemBank.m_dblRescaleAddition;
                                         dblAdjustedScalethetaScaleAdjusted = Math.Min(dblAdjustedScalethetaScaleAdjusted, pScale.ItemBank.m_dblRescaleMaximum);
                                         dblAdjustedScalethetaScaleAdjusted = Math.Max(dblAdjustedScalethetaScaleAdjusted, pScale.ItemBank.m_dblRescaleMinimum);
                                         iAdjustedScore = (int)(dblAdjustedScalethetaScaleAdjusted);
                                         break;
 
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.ExtremeMinimum:
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.MissingMinimum:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScore:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScoreMissingData:
                                         double dblMissingMinimum = pScale.ItemBank.m_dblRescaleMinimum;
                                         iAdjustedScore = (int)(dblMissingMinimum);
                                         break;
 
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.ExtremeMaximum:
-                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.MissingMaximum:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScore:
+                                    case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScoreMissingData:
                                         double dblMissingMaximum = pScale.ItemBank.m_dblRescaleMaximum;
                                         iAdjustedScore = (int)(dblMissingMaximum);
                                         break;

@@ -6,6 +6,12 @@ namespace Questionnaire
 	[Serializable]
 	public class ScaleItem
 	{
+		/// <summary>
+		/// Response codes that mark an item as missing data rather than an answer.
+		/// </summary>
+		public const string m_CONSTstrMissingData66 = "66";
+		public const string m_CONSTstrMissingData88 = "88";
+		public const string m_CONSTstrMissingData99 = "99";
 		private ItemBank.Item m_pItem = null;
 		public string m_strCode = "";
 		/// <summary>
