@@ -95,6 +95,11 @@ namespace Dravonix.Tests
             AnswerDialogs(strPath, () => bOpened = pUnnamed.Open());
             Assert.True(bOpened);
             Assert.Equal("Demo", pUnnamed.m_pQuestionnaireLibrary.m_QuestionnaireList[0].ToString());
+
+            // A file that holds any other type is refused before that object is built.
+            string strForeign = TempPath(".ori");
+            Utility.Serialization.SerializeToFile(strForeign, new System.Text.StringBuilder("Demo"));
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => pUnnamed.Open(strForeign));
         }
 
         [Fact]
