@@ -67,6 +67,14 @@ namespace Dravonix.Tests
             Assert.True(Estimate(pLarge, 3, 3, 3, 3) > High[0]);
 
             Assert.True(double.IsNaN(Estimate(pSmall, -1, -1)));
+
+            // Two even items with one of two scored: estimate 0, information 0.25 + 0.25.
+            Core.PrincipleComponent pEven = new Core.PrincipleComponent(0.0, 0.0, 0.0, 0.0);
+            Model pBinary = new Model(2, new uint[] { 1, 1 }, new[] { pEven, pEven });
+            double dblEstimate, dblStandardError;
+            new Estimation(pBinary, new ScaleResponse(pBinary, new[] { 1, 0 })).PersonEstimateWithExtremes(out dblEstimate, out dblStandardError);
+            Assert.Equal(0.0, dblEstimate, 10);
+            Assert.Equal(1 / Math.Sqrt(0.5), dblStandardError, 10);
         }
 
         [Fact]

@@ -148,7 +148,7 @@ namespace PrincipleComponents
             if (dblScoreVariance > 0.0)
             {
                 // Set only when the variance is positive; otherwise the error stays 0.
-                dblPersonStandardError = 1 / (dblScoreVariance * dblScoreVariance);
+                dblPersonStandardError = 1 / Math.Sqrt(dblScoreVariance);
             }
 
             return bIterationConverged;
