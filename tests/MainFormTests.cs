@@ -205,6 +205,12 @@ namespace Dravonix.Tests
                 // A trailing empty cell is a malformed item too; the ID column is found in any case.
                 Assert.Contains("Item in incorrect format", Import(pForm, WriteResponses(m_strHeader + "\t", "P1")));
                 Assert.Equal("", Import(pForm, WriteResponses(m_strHeader.Replace("ID", " id "), "P1")));
+
+                // Without an ID column the header is rejected before any row is read.
+                string strNoId = Import(pForm, WriteResponses(m_strHeader.Replace("ID\t", ""), "1\t2\t0\t3\t1\t0\t1\t0"));
+                Assert.Contains("Input data has missing column for ID", strNoId);
+                Assert.Contains("header of the input file was rejected", strNoId);
+                Assert.Empty(GridRows(pForm));
             }
         }
 

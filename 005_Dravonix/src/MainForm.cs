@@ -130,16 +130,20 @@ namespace Dravonix
                 m_pOutputStringWriter.WriteLine(strLinOut1);
                 m_pOutputStringWriter.WriteLine(strLinOut2);
 
-                ProcessInputFile(pQuestionnaire, ErrorList, ref bError, out bHeaderError, pInputFile);
+                try
+                {
+                    ProcessInputFile(pQuestionnaire, ErrorList, ref bError, out bHeaderError, pInputFile);
+                }
+                finally
+                {
+                    pInputFile.Close();
+                }
                 // Any row-level error throws away the whole export text, even though valid rows
                 // are already in the grid.
                 if (bError)
                 {
                     m_pOutputStringWriter = null;
                 }
-
-
-                pInputFile.Close();
             }
 
             if (bError)
@@ -601,6 +605,12 @@ namespace Dravonix
                     }
                 }
             }
+            // Every row is named by its ID cell, so a header without one is rejected too.
+            if (iColumnPersonID == -1)
+            {
+                ErrorList.Add("Input data has missing column for ID");
+                bHeaderError = true;
+            }
         }
 
         /// <summary>
@@ -769,6 +779,7 @@ namespace Dravonix
                 pSolidBrush,
                 pDataGridViewRowPostPaintEventArgs.RowBounds.Location.X + 20,
                 pDataGridViewRowPostPaintEventArgs.RowBounds.Location.Y + 4);
+            pSolidBrush.Dispose();
         }
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
