@@ -34,12 +34,12 @@ namespace Dravonix
             this.m_FileExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.m_QuestionnaireComboBox = new System.Windows.Forms.ComboBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.m_QuestionnaireLabel = new System.Windows.Forms.Label();
             this.m_ProcessButton = new System.Windows.Forms.Button();
             this.m_OutputFileNameTextBox = new System.Windows.Forms.TextBox();
             this.m_OutputFileLabel = new System.Windows.Forms.Label();
             this.m_InputFileNameTextBox = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.m_InputFileLabel = new System.Windows.Forms.Label();
             this.m_ResultsDataGrid = new System.Windows.Forms.DataGridView();
             this.m_ExportButton = new System.Windows.Forms.Button();
             this.m_MenuStrip.SuspendLayout();
@@ -89,14 +89,14 @@ namespace Dravonix
             this.m_QuestionnaireComboBox.TabIndex = 2;
             this.m_QuestionnaireComboBox.SelectedIndexChanged += new System.EventHandler(this.QuestionnaireComboBox_SelectedIndexChanged);
             // 
-            // label2
+            // m_QuestionnaireLabel
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(12, 39);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(78, 13);
-            this.label2.TabIndex = 1;
-            this.label2.Text = "Questionnaire: ";
+            this.m_QuestionnaireLabel.AutoSize = true;
+            this.m_QuestionnaireLabel.Location = new System.Drawing.Point(12, 39);
+            this.m_QuestionnaireLabel.Name = "m_QuestionnaireLabel";
+            this.m_QuestionnaireLabel.Size = new System.Drawing.Size(78, 13);
+            this.m_QuestionnaireLabel.TabIndex = 1;
+            this.m_QuestionnaireLabel.Text = "Questionnaire: ";
             // 
             // m_ProcessButton
             // 
@@ -133,14 +133,14 @@ namespace Dravonix
             this.m_InputFileNameTextBox.Size = new System.Drawing.Size(310, 20);
             this.m_InputFileNameTextBox.TabIndex = 4;
             // 
-            // label1
+            // m_InputFileLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(34, 67);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(56, 13);
-            this.label1.TabIndex = 3;
-            this.label1.Text = "Input File: ";
+            this.m_InputFileLabel.AutoSize = true;
+            this.m_InputFileLabel.Location = new System.Drawing.Point(34, 67);
+            this.m_InputFileLabel.Name = "m_InputFileLabel";
+            this.m_InputFileLabel.Size = new System.Drawing.Size(56, 13);
+            this.m_InputFileLabel.TabIndex = 3;
+            this.m_InputFileLabel.Text = "Input File: ";
             // 
             // m_ResultsDataGrid
             // 
@@ -173,13 +173,13 @@ namespace Dravonix
             this.ClientSize = new System.Drawing.Size(543, 343);
             this.Controls.Add(this.m_ResultsDataGrid);
             this.Controls.Add(this.m_QuestionnaireComboBox);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.m_QuestionnaireLabel);
             this.Controls.Add(this.m_ExportButton);
             this.Controls.Add(this.m_ProcessButton);
             this.Controls.Add(this.m_OutputFileNameTextBox);
             this.Controls.Add(this.m_OutputFileLabel);
             this.Controls.Add(this.m_InputFileNameTextBox);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.m_InputFileLabel);
             this.Controls.Add(this.m_MenuStrip);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.KeyPreview = true;
@@ -202,12 +202,12 @@ namespace Dravonix
         private System.Windows.Forms.MenuStrip m_MenuStrip;
         private System.Windows.Forms.ToolStripMenuItem m_FileToolStripMenuItem;
         private System.Windows.Forms.ComboBox m_QuestionnaireComboBox;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label m_QuestionnaireLabel;
         private System.Windows.Forms.Button m_ProcessButton;
         private System.Windows.Forms.TextBox m_OutputFileNameTextBox;
         private System.Windows.Forms.Label m_OutputFileLabel;
         private System.Windows.Forms.TextBox m_InputFileNameTextBox;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label m_InputFileLabel;
         private System.Windows.Forms.ToolStripMenuItem m_FileExitMenuItem;
         private System.Windows.Forms.DataGridView m_ResultsDataGrid;
         private System.Windows.Forms.Button m_ExportButton;

@@ -326,7 +326,7 @@ namespace Dravonix
                 }
 
 
-                string str = strPersonID;
+                string strLinOut = strPersonID;
                 foreach (Questionnaire.Scale pScale in pQuestionnaire.m_ScaleList)
                 {
                     if (pScale.ItemBank != null)
@@ -367,13 +367,13 @@ namespace Dravonix
                         double dummy = Double.PositiveInfinity;
                         pEstimation.PersonEstimateWithExtremes(out dblThetaScale, out dummy);
 
-                        if (str.Length > 0)
-                            str += "\t";
+                        if (strLinOut.Length > 0)
+                            strLinOut += "\t";
                         // NaN from the estimation is shown as "N/A" in both the export and the
                         // grid.
                         if (Double.IsNaN(dblThetaScale))
                         {
-                            str += "N/A";
+                            strLinOut += "N/A";
                         }
                         else
                         {
@@ -387,10 +387,10 @@ namespace Dravonix
                                     // the value is 46.3, shown as 46. With theta 6.0 it is 110,
                                     // clamped to 100. Negative results truncate upward: -2.7
                                     // becomes -2.
-                                    double dblAdjustedScalethetaScaleAdjusted = dblThetaScale * pScale.ItemBank.m_dblRescaleMultiplication + pScale.ItemBank.m_dblRescaleAddition;
-                                    dblAdjustedScalethetaScaleAdjusted = Math.Min(dblAdjustedScalethetaScaleAdjusted, pScale.ItemBank.m_dblRescaleMaximum);
-                                    dblAdjustedScalethetaScaleAdjusted = Math.Max(dblAdjustedScalethetaScaleAdjusted, pScale.ItemBank.m_dblRescaleMinimum);
-                                    iAdjustedScore = (int)(dblAdjustedScalethetaScaleAdjusted);
+                                    double dblAdjustedScore = dblThetaScale * pScale.ItemBank.m_dblRescaleMultiplication + pScale.ItemBank.m_dblRescaleAddition;
+                                    dblAdjustedScore = Math.Min(dblAdjustedScore, pScale.ItemBank.m_dblRescaleMaximum);
+                                    dblAdjustedScore = Math.Max(dblAdjustedScore, pScale.ItemBank.m_dblRescaleMinimum);
+                                    iAdjustedScore = (int)(dblAdjustedScore);
                                     break;
 
                                 // When the status is extreme or missing at the low end, the score
@@ -410,14 +410,14 @@ namespace Dravonix
 
                             // The export always holds rescaled integers, even when the grid shows
                             // raw estimates.
-                            str += iAdjustedScore;
+                            strLinOut += iAdjustedScore;
                         }
 
                         pThetaScaleDictionary.Add(pScale, dblThetaScale);
                         pResultScaleDictionary.Add(pScale, eResultStatus);
                     }
                 }
-                m_pOutputStringWriter.WriteLine(str);
+                m_pOutputStringWriter.WriteLine(strLinOut);
 
                 DataGridViewRow pDataGridViewRow = new DataGridViewRow();
                 pDataGridViewRow.CreateCells(m_ResultsDataGrid);
@@ -462,10 +462,10 @@ namespace Dravonix
                                 switch (eStatus)
                                 {
                                     case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eLegalScore:
-                                        double dblAdjustedScalethetaScaleAdjusted = dblTheta * pScale.ItemBank.m_dblRescaleMultiplication + pScale.ItemBank.m_dblRescaleAddition;
-                                        dblAdjustedScalethetaScaleAdjusted = Math.Min(dblAdjustedScalethetaScaleAdjusted, pScale.ItemBank.m_dblRescaleMaximum);
-                                        dblAdjustedScalethetaScaleAdjusted = Math.Max(dblAdjustedScalethetaScaleAdjusted, pScale.ItemBank.m_dblRescaleMinimum);
-                                        iAdjustedScore = (int)(dblAdjustedScalethetaScaleAdjusted);
+                                        double dblAdjustedScore = dblTheta * pScale.ItemBank.m_dblRescaleMultiplication + pScale.ItemBank.m_dblRescaleAddition;
+                                        dblAdjustedScore = Math.Min(dblAdjustedScore, pScale.ItemBank.m_dblRescaleMaximum);
+                                        dblAdjustedScore = Math.Max(dblAdjustedScore, pScale.ItemBank.m_dblRescaleMinimum);
+                                        iAdjustedScore = (int)(dblAdjustedScore);
                                         break;
 
                                     case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScore:
@@ -628,15 +628,15 @@ namespace Dravonix
             {
                 if (pScale.ItemBank != null)
                 {
-                    DataGridViewTextBoxColumn tc = new DataGridViewTextBoxColumn();
-                    tc.HeaderText = (uiColumnIndex + 1).ToString();
-                    tc.Width = 50;
+                    DataGridViewTextBoxColumn pDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
+                    pDataGridViewTextBoxColumn.HeaderText = (uiColumnIndex + 1).ToString();
+                    pDataGridViewTextBoxColumn.Width = 50;
                     // The grid itself is read-only, so this column setting does not let users edit
                     // cells.
-                    tc.ReadOnly = false;
-                    tc.ToolTipText = pScale.m_strCode + ". " + pScale.ItemBank.m_strCaption;
-                    tc.SortMode = DataGridViewColumnSortMode.NotSortable;
-                    m_ResultsDataGrid.Columns.Add(tc);
+                    pDataGridViewTextBoxColumn.ReadOnly = false;
+                    pDataGridViewTextBoxColumn.ToolTipText = pScale.m_strCode + ". " + pScale.ItemBank.m_strCaption;
+                    pDataGridViewTextBoxColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+                    m_ResultsDataGrid.Columns.Add(pDataGridViewTextBoxColumn);
                     pScaleToColumnIndexDictionary.Add(pScale, uiColumnIndex);
                     uiColumnIndex++;
                 }

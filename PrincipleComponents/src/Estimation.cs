@@ -55,9 +55,9 @@ namespace PrincipleComponents
 
                     // The offset itself is used as the score, e.g. 0.22 of a possible 8, giving a
                     // starting log odds of ln(0.22/7.78).
-                    double dblExtremeLogit = m_dblExtremeScoreOffset;
+                    double dblExtremeScore = m_dblExtremeScoreOffset;
 
-                    EstimationCore.PersonEstimate(m_pModel, dblExtremeLogit, m_pScaleResponse.m_uiTotalPossibleScore, m_pScaleResponse.m_ResponseArray, out dblPersonEstimate, out dblPersonStandardError);
+                    EstimationCore.PersonEstimate(m_pModel, dblExtremeScore, m_pScaleResponse.m_uiTotalPossibleScore, m_pScaleResponse.m_ResponseArray, out dblPersonEstimate, out dblPersonStandardError);
                 }
                 else
                 {
@@ -72,7 +72,7 @@ namespace PrincipleComponents
                 {
                     // Computed before the response count check, so it is harmless when nothing was
                     // answered.
-                    double dblExtremeLogit = m_pScaleResponse.m_uiTotalPossibleScore - m_dblExtremeScoreOffset;
+                    double dblExtremeScore = m_pScaleResponse.m_uiTotalPossibleScore - m_dblExtremeScoreOffset;
 
                     if (m_pScaleResponse.m_uiResponseCount == 0)
                     {
@@ -80,7 +80,7 @@ namespace PrincipleComponents
                         return;
                     }
 
-                    EstimationCore.PersonEstimate(m_pModel, dblExtremeLogit, m_pScaleResponse.m_uiTotalPossibleScore, m_pScaleResponse.m_ResponseArray, out dblPersonEstimate, out dblPersonStandardError);
+                    EstimationCore.PersonEstimate(m_pModel, dblExtremeScore, m_pScaleResponse.m_uiTotalPossibleScore, m_pScaleResponse.m_ResponseArray, out dblPersonEstimate, out dblPersonStandardError);
                 }
                 else
                 {
