@@ -257,7 +257,6 @@ namespace Dravonix
                     {
                         Dictionary<Questionnaire.ScaleItem, int> pAdjustedScaleResponseScaleItemDictionary = new Dictionary<Questionnaire.ScaleItem, int>();
                         pAdjustedScaleResponseDictionary.Add(pScale, pAdjustedScaleResponseScaleItemDictionary);
-                        Dictionary<Questionnaire.ScaleItem, int> pColumnIndexDictionary = pDictionaryScaleItemToColumnIndex[pScale];
                         foreach (Questionnaire.ScaleItem pScaleItem in pScale.m_ScaleItemList)
                         {
                             if (pScaleItem.Item != null)
@@ -397,14 +396,12 @@ namespace Dravonix
                                 // is the range minimum itself, whatever the estimate is.
                                 case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScore:
                                 case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScoreMissingData:
-                                    double dblMissingMinimum = pScale.ItemBank.m_dblRescaleMinimum;
-                                    iAdjustedScore = (int)(dblMissingMinimum);
+                                    iAdjustedScore = (int)pScale.ItemBank.m_dblRescaleMinimum;
                                     break;
 
                                 case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScore:
                                 case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScoreMissingData:
-                                    double dblMissingMaximum = pScale.ItemBank.m_dblRescaleMaximum;
-                                    iAdjustedScore = (int)(dblMissingMaximum);
+                                    iAdjustedScore = (int)pScale.ItemBank.m_dblRescaleMaximum;
                                     break;
                             }
 
@@ -470,14 +467,12 @@ namespace Dravonix
 
                                     case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScore:
                                     case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eZeroScoreMissingData:
-                                        double dblMissingMinimum = pScale.ItemBank.m_dblRescaleMinimum;
-                                        iAdjustedScore = (int)(dblMissingMinimum);
+                                        iAdjustedScore = (int)pScale.ItemBank.m_dblRescaleMinimum;
                                         break;
 
                                     case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScore:
                                     case PrincipleComponents.ScaleResponse.eScaleResponseStatus.eMaxScoreMissingData:
-                                        double dblMissingMaximum = pScale.ItemBank.m_dblRescaleMaximum;
-                                        iAdjustedScore = (int)(dblMissingMaximum);
+                                        iAdjustedScore = (int)pScale.ItemBank.m_dblRescaleMaximum;
                                         break;
                                 }
 

@@ -117,7 +117,6 @@ namespace PrincipleComponents
                 // Skew correction: half the summed third moment over the variance. If every item
                 // was missing the variance is zero and this divides by zero.
                 double dblNonlinearTerm = 0.5 * dblThirdCentralMoment / dblScoreVariance;
-                dblPersonEstimatIncrement = 0;
                 dblPersonEstimatIncrement = (dblPersonTotalScore - dblSumExpectedScore) + dblNonlinearTerm;
 
                 /* The following calculation is taken from the MathMod Spec */

@@ -22,8 +22,7 @@ namespace Utility
             {
                 BinaryFormatter formatter = new BinaryFormatter(null, new StreamingContext(StreamingContextStates.File));
                 formatter.Binder = new OwnTypesBinder();
-                T obj = (T)formatter.Deserialize(stream);
-                return obj;
+                return (T)formatter.Deserialize(stream);
             }
         }
 
